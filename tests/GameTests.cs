@@ -1,0 +1,201 @@
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using UnityEngine.UI;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+/// <summary>Plays the game through example/'s scenes, pressing keys frame by frame.</summary>
+public class GameTests
+{
+    StringWriter console = new StringWriter();
+
+    // Static state lives across scenes, as in the game, so each case starts a new game in a scene.
+    void Open(string scene)
+    {
+        System.Console.SetOut(console);
+        Player.players.Clear();
+        Foe.foes.Clear();
+        Cursor.foe = null;
+        FightSceneManager.isDialogue = FightSceneManager.isFightWon = FightSceneManager.isGameOver = false;
+        FightSceneManager.dialogueJustFinished = false;
+        Skills.isAnimating = false;
+        Game.Start();
+        SceneManager.LoadScene(scene);
+        Press("1");
+    }
+
+    // The fight against the bijoutière, started from the market.
+    void Fight()
+    {
+        Open("Market");
+        Press("Return", "1");
+    }
+
+    static void Press(params string[] lines)
+    {
+        foreach (string line in lines)
+            Game.Play(line);
+    }
+
+    static string Scene => SceneManager.GetActiveScene().name;
+    static GameObject Shown(string name) => GameObject.Find(name);
+    static string Text(string name) => Shown(name).GetComponent<Text>().text;
+    static float X(string name) => Shown(name).transform.position.x;
+
+    // Reads the fight dialogue with Return until it closes, then lets the closing Return pass.
+    static List<string> ReadDialogue()
+    {
+        List<string> lines = new List<string>();
+        Press("1");
+        while (Text("Dialogue") != "")
+        {
+            lines.Add(Text("Dialogue"));
+            Press("Return");
+        }
+        Press("1");
+        return lines;
+    }
+
+    [Fact]
+    public void MarketWalksAndStartsTheFightOrTheLevel()
+    {
+        Open("Market");
+        Press("RightArrow 10");
+        Animator animator = Shown("Player").GetComponent<Animator>();
+        Assert.Equal((0.4f, 0.4f, false), (X("Player"), X("Main Camera"), Shown("Player").GetComponent<SpriteRenderer>().flipX), new Tolerant());
+        Assert.Contains("isWalking", animator.trueFlags);
+        Press("LeftArrow 5", "1");
+        Assert.Equal((0.2f, true), (X("Player"), Shown("Player").GetComponent<SpriteRenderer>().flipX), new Tolerant());
+        Assert.DoesNotContain("isWalking", animator.trueFlags);
+        Press("Return", "1");
+        Assert.Equal(("Fight", "bijoutière"), (Scene, Cursor.foe.foeName));
+        Open("Market");
+        Press("K", "1");
+        Assert.Equal("SimpleHeights", Scene);
+    }
+
+    [Fact]
+    public void FightMenuPicksAndScrollsTheDropdownThenGoesBack()
+    {
+        Fight();
+        float attack = X("Cursor");
+        Press("RightArrow");
+        Assert.Equal(attack + 1.79f, X("Cursor"), 3);
+        Press("LeftArrow", "Return", "1");
+        Assert.Null(Shown("Fight menu"));
+        Assert.Equal(new[] { "Seduction", "Bondage", "Swarm of Hoplia Coerulea" }, new[] { Text("Entry 1"), Text("Entry 2"), Text("Entry 3") });
+        Assert.Equal((false, true), (Shown("Up arrow") != null, Shown("Down arrow") != null));
+        Press("DownArrow", "DownArrow", "DownArrow");
+        Assert.Equal(new[] { "Bondage", "Swarm of Hoplia Coerulea", "Belittling" }, new[] { Text("Entry 1"), Text("Entry 2"), Text("Entry 3") });
+        Assert.Equal((true, false), (Shown("Up arrow") != null, Shown("Down arrow") != null));
+        Press("Backspace");
+        Assert.Equal((true, false), (Shown("Fight menu") != null, Shown("Dropdown menu") != null));
+    }
+
+    [Fact]
+    public void RoundPlaysBothChoicesThenTheFoeAnswersAndMushiChoosesAgain()
+    {
+        Fight();
+        Press("Return", "Return");
+        Assert.Equal("Kabuto", Text("Player name"));
+        Press("Return", "DownArrow", "Return", "3");
+        Assert.Equal(("22", 3), (Text("Foe hp"), Cursor.foe.attack));
+        List<string> lines = ReadDialogue();
+        Assert.StartsWith("Bijoutière : utilise", lines[0]);
+        Assert.True(lines.Count == 2 || lines.Count == 4);
+        int mushi = Player.players["Mushi"].hp, kabuto = Player.players["Kabuto"].hp;
+        Assert.Contains((mushi, kabuto), new[] { (95, 100), (100, 93) });
+        Assert.Equal((mushi.ToString(), kabuto.ToString()), (Text("Mushi hp"), Text("Kabuto hp")));
+        Assert.Equal(("Mushi", true), (Text("Player name"), Shown("Fight menu") != null));
+    }
+
+    [Fact]
+    public void SeductionTwiceIsRefusedWithADialogue()
+    {
+        Fight();
+        Press("Return", "Return", "Return", "Return", "3");
+        ReadDialogue();
+        Press("Return", "Return");
+        Assert.Equal(new List<string> { "Cet ennemi est déjà séduit" }, ReadDialogue());
+        Assert.Equal(("Mushi", true), (Text("Player name"), Shown("Dropdown menu") != null));
+    }
+
+    [Fact]
+    public void SwarmPlaysItsAnimationAndTheRoundWaitsForIt()
+    {
+        Fight();
+        Press("Return", "DownArrow", "DownArrow", "Return", "Return", "Return", "1");
+        SpriteRenderer swarm = Shown("Swarm of Hoplia Coerulea_0(Clone)").GetComponent<SpriteRenderer>();
+        Press("45");
+        Assert.Equal(("Swarm of Hoplia Coerulea_47", "40"), (swarm.sprite.name, Text("Foe hp")));
+        Press("2");
+        Assert.Null(Shown("Swarm of Hoplia Coerulea_0(Clone)"));
+        Assert.Equal("28", Text("Foe hp"));
+    }
+
+    [Fact]
+    public void MushiUsesItem1()
+    {
+        Fight();
+        Press("RightArrow", "Return", "Return", "Return", "Return", "3");
+        Assert.Contains("a", console.ToString().Split('\n').Select(l => l.Trim()));
+    }
+
+    [Fact]
+    public void WonFightSaysTheEndLinesThenGoesBackToTheMarketWithTheFoeHealed()
+    {
+        Fight();
+        Cursor.foe.hp = 10;
+        Press("Return", "DownArrow", "Return", "Return", "DownArrow", "Return", "3");
+        Assert.Equal(new List<string> { "test1", "test2", "test3" }, ReadDialogue());
+        Press("1");
+        Assert.Equal(("Market", 40), (Scene, Foe.foes["bijoutière"].hp));
+    }
+
+    [Fact]
+    public void GameOverFadesThenShowsTheCanvas()
+    {
+        Fight();
+        Player.players["Mushi"].hp = Player.players["Kabuto"].hp = 0;
+        Press("55");
+        Assert.Null(Shown("Fight menu"));
+        Assert.Null(Shown("Game over canvas"));
+        Press("300");
+        Assert.Equal(1f, Shown("Game over background").GetComponent<SpriteRenderer>().color.a);
+        Assert.Null(Shown("Foe"));
+        Assert.Equal("Game over", Text("Game over canvas"));
+    }
+
+    [Fact]
+    public void SimpleHeightsFlashesWithTheMusicAndJumpsOnlyFromThePlatform()
+    {
+        Open("SimpleHeights");
+        Press("10", "UpArrow", "1");
+        Animator animator = Shown("Player").GetComponent<Animator>();
+        Assert.Equal(new[] { "isJumping", "isMovingUp" }, animator.trueFlags.OrderBy(f => f));
+        Press("UpArrow 24");
+        Assert.InRange(Shown("Player").GetComponent<Rigidbody2D>().velocity.y, -1f, 1f);
+        Press("60");
+        Assert.Equal(0f, Shown("Player").transform.position.y, 3);
+        Assert.Empty(animator.trueFlags);
+        int frames = 96;
+        for (; Shown("Lightning") == null && frames < 700; frames++)
+            Press("1");
+        Assert.Equal(12.7f, Shown("AudioManager").GetComponent<AudioSource>().time, 1);
+        string flashes = string.Concat(Enumerable.Range(0, 20).Select(_ => { Press("1"); return Shown("Lightning") == null ? "." : "*"; }));
+        Assert.Equal(2, flashes.Split('.', System.StringSplitOptions.RemoveEmptyEntries).Length);
+    }
+
+    class Tolerant : IEqualityComparer<(float, float, bool)>, IEqualityComparer<(float, bool)>
+    {
+        public bool Equals((float, float, bool) a, (float, float, bool) b) => Near(a.Item1, b.Item1) && Near(a.Item2, b.Item2) && a.Item3 == b.Item3;
+        public bool Equals((float, bool) a, (float, bool) b) => Near(a.Item1, b.Item1) && a.Item2 == b.Item2;
+        public int GetHashCode((float, float, bool) v) => 0;
+        public int GetHashCode((float, bool) v) => 0;
+        static bool Near(float a, float b) => System.Math.Abs(a - b) < 0.001f;
+    }
+}
