@@ -1,9 +1,9 @@
 /*
  * Plays the intro as a chain of dialogue lines that each fade in, wait for the validate key, then
- * fade out before the next one appears, while story images cross-fade at set lines. textsIndex and
- * imageIndex are the state the coroutines share. Update starts changeText only once displayText
- * has set canPassDialogue. It starts changeImage when the line index and image index reach one of
- * three matching pairs.
+ * fade out before the next one appears (after the last, the market loads), while story images
+ * cross-fade at set lines. textsIndex and imageIndex are the state the coroutines share. Update
+ * starts changeText only once displayText has set canPassDialogue. It starts changeImage when the
+ * line index and image index reach one of three matching pairs.
  */
 using System.Collections;
 using System.Collections.Generic;
@@ -72,7 +72,10 @@ public class Introduction : MonoBehaviour
             yield return null;
         }
         textsIndex++;
-        StartCoroutine(displayText());
+        if (textsIndex < texts.Count)
+            StartCoroutine(displayText());
+        else
+            SceneChanger.Market();
     }
 
     IEnumerator displayText()

@@ -44,6 +44,7 @@ public class GameTests
     static string Scene => SceneManager.GetActiveScene().name;
     static GameObject Shown(string name) => GameObject.Find(name);
     static string Text(string name) => Shown(name).GetComponent<Text>().text;
+    static float Alpha(int image) => Shown("Image " + image).GetComponent<SpriteRenderer>().color.a;
     static float X(string name) => Shown(name).transform.position.x;
 
     // Reads the fight dialogue with Return until it closes, then lets the closing Return pass.
@@ -58,6 +59,32 @@ public class GameTests
         }
         Press("1");
         return lines;
+    }
+
+    [Fact]
+    public void IntroShowsEachLineInItsSpeakersColourCrossFadesImagesThenGoesToTheMarket()
+    {
+        Open("Introduction");
+        List<(string, Color)> lines = new List<(string, Color)>();
+        for (int line = 0; line < 16; line++)
+        {
+            Press("110");
+            Text dialogue = Shown("Dialogue").GetComponent<Text>();
+            lines.Add((dialogue.text, dialogue.color));
+            if (line >= 2 && line <= 4)
+            {
+                Press("800");
+                Assert.True(Alpha(line - 1) <= 0 && Alpha(line) >= 1);
+            }
+            Press("Return", "100");
+        }
+        Assert.Equal(16, lines.Select(l => l.Item1).Distinct().Count());
+        Assert.Equal(("Mushi ...", 1f, 0f), (lines[0].Item1, lines[0].Item2.r, lines[0].Item2.b));
+        Assert.Equal(("Je revins à moi.", 1f, 1f), (lines[2].Item1, lines[2].Item2.r, lines[2].Item2.b));
+        Assert.Equal(("Je ne voulais pas entraver ta liberté.", 0f, 1f), (lines[15].Item1, lines[15].Item2.r, lines[15].Item2.b));
+        Press("10");
+        Assert.Equal("Market", Scene);
+        Assert.Equal("", console.ToString());
     }
 
     [Fact]
