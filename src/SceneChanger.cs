@@ -14,6 +14,7 @@ public class SceneChanger : MonoBehaviour
     {
         if (Input.GetKeyDown(KeyCode.F)){
             if (SceneManager.GetActiveScene().name == "Market"){
+                Cursor.foe = Foe.foes["bijoutière"];
                 SceneChanger.Fight();
             }
             if (SceneManager.GetActiveScene().name == "Fight"){

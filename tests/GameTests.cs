@@ -106,6 +106,18 @@ public class GameTests
     }
 
     [Fact]
+    public void FSwitchesFromTheMarketToTheBijoutieresFightAndBack()
+    {
+        Open("Market");
+        Press("F", "1");
+        Assert.Equal(("Fight", "bijoutière", "40"), (Scene, Shown("Foe").GetComponent<SpriteRenderer>().sprite.name, Text("Foe hp")));
+        Press("F", "1");
+        Press("10");
+        Assert.Equal("Market", Scene);
+        Assert.Equal("", console.ToString());
+    }
+
+    [Fact]
     public void FightMenuPicksAndScrollsTheDropdownThenGoesBack()
     {
         Fight();
