@@ -93,10 +93,13 @@ public class GameTests
         Open("Market");
         Press("RightArrow 10");
         Animator animator = Shown("Player").GetComponent<Animator>();
-        Assert.Equal((0.4f, 0.4f, false), (X("Player"), X("Main Camera"), Shown("Player").GetComponent<SpriteRenderer>().flipX), new Tolerant());
+        Assert.Equal(0.4f, X("Player"), 3);
+        Assert.Equal(0.4f, X("Main Camera"), 3);
+        Assert.False(Shown("Player").GetComponent<SpriteRenderer>().flipX);
         Assert.Contains("isWalking", animator.trueFlags);
         Press("LeftArrow 5", "1");
-        Assert.Equal((0.2f, true), (X("Player"), Shown("Player").GetComponent<SpriteRenderer>().flipX), new Tolerant());
+        Assert.Equal(0.2f, X("Player"), 3);
+        Assert.True(Shown("Player").GetComponent<SpriteRenderer>().flipX);
         Assert.DoesNotContain("isWalking", animator.trueFlags);
         Press("Return", "1");
         Assert.Equal(("Fight", "bijoutière"), (Scene, Cursor.foe.foeName));
@@ -238,14 +241,5 @@ public class GameTests
         Assert.Equal(12.7f, Shown("AudioManager").GetComponent<AudioSource>().time, 1);
         string flashes = string.Concat(Enumerable.Range(0, 20).Select(_ => { Press("1"); return Shown("Lightning") == null ? "." : "*"; }));
         Assert.Equal(2, flashes.Split('.', System.StringSplitOptions.RemoveEmptyEntries).Length);
-    }
-
-    class Tolerant : IEqualityComparer<(float, float, bool)>, IEqualityComparer<(float, bool)>
-    {
-        public bool Equals((float, float, bool) a, (float, float, bool) b) => Near(a.Item1, b.Item1) && Near(a.Item2, b.Item2) && a.Item3 == b.Item3;
-        public bool Equals((float, bool) a, (float, bool) b) => Near(a.Item1, b.Item1) && a.Item2 == b.Item2;
-        public int GetHashCode((float, float, bool) v) => 0;
-        public int GetHashCode((float, bool) v) => 0;
-        static bool Near(float a, float b) => System.Math.Abs(a - b) < 0.001f;
     }
 }
