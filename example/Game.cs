@@ -39,9 +39,8 @@ public static class Game
     {
         string[] words = line.Split(' ', StringSplitOptions.RemoveEmptyEntries);
         int frames = words.Length > 0 && int.TryParse(words[^1], out int count) ? count : 1;
-        KeyCode[] keys = words.Where(w => !int.TryParse(w, out _)).Select(w => Enum.TryParse(w, out KeyCode key) ? key : (KeyCode?)null)
-            .Where(k => k != null).Select(k => k.Value).ToArray();
-        Engine.Run(keys, frames);
+        // Enum.TryParse also takes numbers, so the frame count is left out first.
+        Engine.Run(words.Where(w => !int.TryParse(w, out _) && Enum.TryParse(w, out KeyCode _)).Select(Enum.Parse<KeyCode>), frames);
     }
 
     /// <summary>The scene's name, then each active object with what a player sees of it.</summary>

@@ -19,8 +19,8 @@ namespace UnityEngine
         public static List<GameObject> objects = new List<GameObject>();
         internal static string sceneName, nextScene;
         internal static HashSet<KeyCode> held = new HashSet<KeyCode>(), pressed = new HashSet<KeyCode>();
-        public static int frameCount;
-        public static float time => frameCount * deltaTime;
+        internal static int frameCount;
+        internal static float time => frameCount * deltaTime;
 
         /// <summary>Runs frames with the keys held; they count as pressed on the first one.</summary>
         public static void Run(IEnumerable<KeyCode> keys, int frames)
@@ -146,7 +146,7 @@ namespace UnityEngine
             prefab.AddComponent<SpriteRenderer>().sprite = sprite;
             Animator animator = prefab.AddComponent<Animator>();
             string stem = sprite.name.Substring(0, sprite.name.LastIndexOf('_') + 1);
-            for (int i = 0; stem != "" && File.Exists(Path.Combine(Path.GetDirectoryName(file), stem + i + ".png")); i++)
+            for (int i = 0; File.Exists(Path.Combine(Path.GetDirectoryName(file), stem + i + ".png")); i++)
                 animator.sprites.Add(new Sprite { name = stem + i });
             return prefab as T;
         }

@@ -79,7 +79,7 @@ namespace UnityEngine
 
         public T GetComponent<T>() => gameObject.GetComponent<T>();
 
-        internal virtual Component CopyTo(GameObject target)
+        internal Component CopyTo(GameObject target)
         {
             Component copy = (Component)MemberwiseClone();
             copy.gameObject = target;
