@@ -210,7 +210,7 @@ public class Cursor : MonoBehaviour
             dropDownArrows[1].SetActive(false);
         }
 
-        if (Input.GetKeyDown(Controls.validate))
+        if (Input.GetKeyDown(Controls.validate) && dropDownContent.Length > 0)
         {
             bool ok = false;
             // Attacks must pass Skills.Check against the foe and the current player; items use

@@ -188,12 +188,12 @@ public class GameTests
     }
 
     [Fact]
-    public void KabutosItemsOpenEmptyAndBackspaceReturnsToTheMenu()
+    public void KabutosItemsOpenEmptyIgnoreReturnAndBackspaceReturnsToTheMenu()
     {
         Fight();
         Press("Return", "Return", "RightArrow", "Return", "1");
         Assert.Equal(new[] { "", "", "" }, new[] { Text("Entry 1"), Text("Entry 2"), Text("Entry 3") });
-        Press("Backspace");
+        Press("Return", "Backspace");
         Assert.Equal(("Kabuto", true, false), (Text("Player name"), Shown("Fight menu") != null, Shown("Dropdown menu") != null));
         Assert.Equal("", console.ToString());
     }
