@@ -102,9 +102,17 @@ public class Introduction : MonoBehaviour
     IEnumerator changeImage()
     {
         SpriteRenderer currentImage = images[imageIndex];
-        // Advanced before fading so the later displayImage call targets the next image.
+        // Advanced at once so that Update starts this only once; the next image is kept here, as
+        // the index may move on again before displayImage starts.
         imageIndex++;
+        SpriteRenderer nextImage = images[imageIndex];
         bool displayNextImage = false;
+
+        // Lines passed quickly can start this before the image has finished fading in; the extra
+        // frame lets displayImage see it opaque and end before the fade-out begins.
+        while (currentImage.color.a < 1f)
+            yield return null;
+        yield return null;
 
         while (currentImage.color.a > 0f)
         {
@@ -115,16 +123,15 @@ public class Introduction : MonoBehaviour
             // overlap; the flag keeps it from starting twice.
             if (currentImage.color.a < 0.2 && !displayNextImage)
             {
-                StartCoroutine(displayImage());
+                StartCoroutine(displayImage(nextImage));
                 displayNextImage = true;
             }
             yield return null;
         }
     }
 
-    IEnumerator displayImage()
+    IEnumerator displayImage(SpriteRenderer currentImage)
     {
-        SpriteRenderer currentImage = images[imageIndex];
         while (currentImage.color.a < 1f)
         {
             // At 0.002 per frame the fade-in takes about 500 frames, slower than the fade-out.

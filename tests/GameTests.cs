@@ -85,6 +85,14 @@ public class GameTests
         Press("10");
         Assert.Equal("Market", Scene);
         Assert.Equal("", console.ToString());
+
+        // Lines passed as soon as they show: the cross-fades still end on the last image alone.
+        Open("Introduction");
+        Press("103");
+        for (int line = 0; line < 5; line++)
+            Press("Return", "203");
+        Press("2500");
+        Assert.Equal(new[] { 0, 0, 0, 1 }, Enumerable.Range(1, 4).Select(i => Alpha(i) >= 1 ? 1 : Alpha(i) <= 0 ? 0 : -1));
     }
 
     [Fact]
