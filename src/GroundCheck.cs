@@ -5,11 +5,13 @@ public class GroundCheck : MonoBehaviour
     public bool isGrounded = false;
     void OnTriggerStay2D(Collider2D collision)
     {
-        isGrounded = collision != null && collision.gameObject.layer == LayerMask.NameToLayer("Platform");
+        if (collision != null && collision.gameObject.layer == LayerMask.NameToLayer("Platform"))
+            isGrounded = true;
     }
 
     void OnTriggerExit2D(Collider2D collision)
     {
-        isGrounded = false;
+        if (collision.gameObject.layer == LayerMask.NameToLayer("Platform"))
+            isGrounded = false;
     }
 }
